@@ -4,6 +4,8 @@ using MelvoTix.Xamarin.Base.Exceptions;
 using MelvoTix.Xamarin.Base.Interfaces;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(MelvoTix.Xamarin.Base.DataBaseService))]
+
 namespace MelvoTix.Xamarin.Base
 {
     /// <summary>

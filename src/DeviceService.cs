@@ -3,6 +3,8 @@ using MelvoTix.Xamarin.Base.Interfaces;
 using Xamarin.Forms;
 using Application = Android.App.Application;
 
+[assembly: Dependency(typeof(MelvoTix.Xamarin.Base.DeviceService))]
+
 namespace MelvoTix.Xamarin.Base
 {
     /// <summary>

@@ -6,6 +6,8 @@ using MelvoTix.Xamarin.Base.Droid;
 using MelvoTix.Xamarin.Base.Interfaces;
 using EventHandler = System.EventHandler;
 
+[assembly: Xamarin.Forms.Dependency(typeof(MelvoTix.Xamarin.Base.KeyboardService))]
+
 namespace MelvoTix.Xamarin.Base
 {
     /// <summary>

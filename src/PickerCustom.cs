@@ -4,6 +4,8 @@ using MelvoTix.Xamarin.Base.Droid;
 using MelvoTix.Xamarin.Base.Popup;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(MelvoTix.Xamarin.Base.PickerCustom))]
+
 namespace MelvoTix.Xamarin.Base
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using Android.App;
-using Android.App.Admin;
 using Plugin.CurrentActivity;
 using Plugin.Permissions;
 using MelvoTix.Xamarin.Base.Support;
