@@ -15,15 +15,15 @@ namespace Tests
     /// Plays the device and the app's MainActivity: a phone with a screen and an installed package,
     /// then Forms.Init, Config.Init and an Application, as a MainActivity does.
     /// </summary>
-    public class AppFixture
+    public class AppFixture : IDisposable
     {
+        readonly string home = Path.Combine(Path.GetTempPath(), "base-tests-" + Guid.NewGuid().ToString("N"));
+
         public Activity Activity { get; }
 
         public AppFixture()
         {
             // The personal folder, where the database and the properties go, is a temporary one.
-            var home = Path.Combine(Path.GetTempPath(), "base-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(home);
             Environment.SetEnvironmentVariable("HOME", home);
 
             Activity = new Activity { PackageName = "tests.app" };
@@ -37,10 +37,15 @@ namespace Tests
             StartApplication();
         }
 
+        public void Dispose()
+        {
+            Directory.Delete(home, true);
+        }
+
         /// <summary>
         /// A new start of the app, as after a restart.
         /// </summary>
-        public Xamarin.Forms.Application StartApplication()
+        public static Xamarin.Forms.Application StartApplication()
         {
             return new Xamarin.Forms.Application { MainPage = new Xamarin.Forms.ContentPage() };
         }

@@ -15,9 +15,10 @@ namespace MelvoTix.Xamarin.Base.Support
     public class CacheObject
     {
         /// <summary>
-        /// With the URL as the primary key there is at most one entry per URL.
+        /// With the URL as the primary key there is at most one entry per URL. Its column is named
+        /// Url, which is the name the SQL in Cache uses.
         /// </summary>
-        [PrimaryKey]
+        [PrimaryKey, Column("Url")]
         public string Id { get; set; }
         public string Content { get; set; }
         /// <summary>

@@ -1,7 +1,9 @@
 // Stand-in for Mono.Android's Android.App: the app's context, an activity with its window and its
 // runtime permissions, and a dialog that a phone's screen would show. Granted permissions and the
 // answers to permission requests come from whoever plays the device and the person.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Android.Content;
 using Android.Content.PM;
 using Android.Views;
@@ -21,6 +23,8 @@ namespace Android.App
         public Activity()
         {
             Application.Context = this;
+            // A device gives its app a personal folder before the app starts.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
         }
 
         public Window Window { get; } = new Window();
