@@ -25,6 +25,10 @@ namespace MelvoTix.Xamarin.Base.Support
         /// Timeout in seconds for each try.
         /// </summary>
         public int ConnectionTimeout { get; set; } = 15;
+        /// <summary>
+        /// The address that CheckInternetConnection calls.
+        /// </summary>
+        public string CheckInternetUrl { get; set; } = "https://www.google.com/";
         private Network() { }
 
 
@@ -37,9 +41,9 @@ namespace MelvoTix.Xamarin.Base.Support
         {
             try
             {
-                // Any reply, even an error status, counts as connected. Only when every try fails
-                // does this return false.
-                var response = await CallApi("https://www.google.com/", null, HttpMethodsEnum.GET, false, 1440);
+                // Only a success reply counts as connected. When every try fails or ends in an
+                // error status, CallApi throws and this returns false.
+                var response = await CallApi(CheckInternetUrl, null, HttpMethodsEnum.GET, false, 1440);
                 
                 
 
