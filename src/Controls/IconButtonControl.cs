@@ -92,11 +92,13 @@ namespace MelvoTix.Xamarin.Base.Controls
                 // Clearing first keeps a single recognizer, so a replaced command does not keep
                 // firing on the same tap. This also drops the recognizer Init created.
                 case Device.Android:
-                    ((Image)control.Children[0]).GestureRecognizers.Clear();
-                    ((Image)control.Children[0]).GestureRecognizers.Add(new TapGestureRecognizer
+                    var tapGestureRecognizer = new TapGestureRecognizer
                     {
                         Command = (ICommand)newValue
-                    });
+                    };
+                    tapGestureRecognizer.Tapped += control.RaiseOnClick;
+                    ((Image)control.Children[0]).GestureRecognizers.Clear();
+                    ((Image)control.Children[0]).GestureRecognizers.Add(tapGestureRecognizer);
                     break;
             }
         }
@@ -104,6 +106,15 @@ namespace MelvoTix.Xamarin.Base.Controls
         public IconButtonControl()
         {
             Init();
+        }
+
+        /// <summary>
+        /// Subscribed by the child in place of OnClick itself, so handlers added after
+        /// construction are raised too.
+        /// </summary>
+        void RaiseOnClick(object sender, EventArgs e)
+        {
+            OnClick?.Invoke(sender, e);
         }
 
         /// <summary>
@@ -127,8 +138,7 @@ namespace MelvoTix.Xamarin.Base.Controls
                         BackgroundColor = Color.Transparent,
                         Command = Command
                     };
-                    if (OnClick != null)
-                        button.Clicked += OnClick;
+                    button.Clicked += RaiseOnClick;
                     Children.Add(button);
                     break;
                 case Device.Android:
@@ -144,8 +154,7 @@ namespace MelvoTix.Xamarin.Base.Controls
                     {
                         Command = Command
                     };
-                    if (OnClick != null)
-                        tapGestureRecognizer.Tapped += OnClick;
+                    tapGestureRecognizer.Tapped += RaiseOnClick;
                     image.GestureRecognizers.Add(tapGestureRecognizer);
                     Children.Add(image);
 
