@@ -92,12 +92,12 @@ namespace MelvoTix.Xamarin.Base.Controls
                 // Clearing first keeps a single recognizer, so a replaced command does not keep
                 // firing on the same tap. This also drops the recognizer Init created.
                 case Device.Android:
+                    ((Image)control.Children[0]).GestureRecognizers.Clear();
                     var tapGestureRecognizer = new TapGestureRecognizer
                     {
                         Command = (ICommand)newValue
                     };
                     tapGestureRecognizer.Tapped += control.RaiseOnClick;
-                    ((Image)control.Children[0]).GestureRecognizers.Clear();
                     ((Image)control.Children[0]).GestureRecognizers.Add(tapGestureRecognizer);
                     break;
             }
