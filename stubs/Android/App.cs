@@ -56,15 +56,12 @@ namespace Android.App
     {
         public Dialog(Context context)
         {
-            Context = context;
         }
 
         /// <summary>
         /// For the person: the dialog shown last, as the screen shows it.
         /// </summary>
         public static Dialog Shown { get; private set; }
-
-        public Context Context { get; }
 
         public Window Window { get; } = new Window();
 
