@@ -32,6 +32,17 @@ namespace Tests
             layout.IsLoading = false;
             Assert.True(content.IsVisible);
             Assert.False(label.IsVisible || loader.IsVisible);
+
+            var replacement = new Label();
+            layout.Content = replacement;
+            Assert.DoesNotContain(content, children);
+            Assert.True(replacement.IsVisible);
+
+            // As when a binding sets the state before the content.
+            var bound = new DataLayout { IsLoading = true, HasData = true };
+            bound.IsLoading = false;
+            bound.Content = content;
+            Assert.True(content.IsVisible);
         }
 
         static ResourceDictionary AppStyles(params string[] names)

@@ -195,27 +195,28 @@ namespace MelvoTix.Xamarin.Base.Controls
 		}
 
 		/// <summary>
-		/// Every new value is added as a further child and starts hidden. Nothing here reads
-		/// IsLoading or HasData, so the view appears only on a later change to one of them.
+		/// A new value takes the place of the earlier view and shows as IsLoading and HasData
+		/// say, whichever of them was set first.
 		/// </summary>
 		static void ContentPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
 			DataLayout control = (DataLayout)bindable;
 			
+			if (oldValue != null)
+				control.content.Children.Remove((View)oldValue);
 			control.viewContent = (View)newValue;
 			control.content.Children.Add(control.viewContent);
 
 			AbsoluteLayout.SetLayoutBounds(control.viewContent, new Rectangle(0, 0, 1, 1));
 			AbsoluteLayout.SetLayoutFlags(control.viewContent, AbsoluteLayoutFlags.All);
 
-			control.viewContent.IsVisible = false;
+			control.viewContent.IsVisible = !control.IsLoading && control.HasData;
 		}
 
 		/// <summary>
 		/// Loading takes precedence, and only the loader shows while it is true. When it turns
 		/// false, the label or the content is chosen from the current HasData, so HasData may be
-		/// set before or after loading ends. viewContent is dereferenced here, so Content must be
-		/// set before IsLoading changes.
+		/// set before or after loading ends. Content may be set before or after either of them.
 		/// </summary>
 		static void IsLoadingPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
@@ -225,7 +226,8 @@ namespace MelvoTix.Xamarin.Base.Controls
 			control.loader.IsVisible = isLoading;
 			control.loader.IsLoading = isLoading;
 			control.emptyDataLabel.IsVisible = !isLoading && !control.HasData;
-			control.viewContent.IsVisible = !isLoading && control.HasData;
+			if (control.viewContent != null)
+				control.viewContent.IsVisible = !isLoading && control.HasData;
 		}
 
 		static void HasDataPropertyChanged(BindableObject bindable, object oldValue, object newValue)
@@ -238,7 +240,8 @@ namespace MelvoTix.Xamarin.Base.Controls
 			if (control.IsLoading)
 				return;
 
-			control.viewContent.IsVisible = hasData;
+			if (control.viewContent != null)
+				control.viewContent.IsVisible = hasData;
 			control.emptyDataLabel.IsVisible = !hasData;
 		}
 		
