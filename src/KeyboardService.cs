@@ -12,7 +12,7 @@ namespace MelvoTix.Xamarin.Base
 {
     /// <summary>
     /// Listens to layout changes of the current activity's window and raises KeyboardToggleAction
-    /// with true when the keyboard opens and false otherwise.
+    /// with true when the keyboard opens and false on a layout pass while it is hidden.
     /// </summary>
     internal class KeyboardService : Java.Lang.Object,IKeyboardService, global::Android.Views.ViewTreeObserver.IOnGlobalLayoutListener
     {
@@ -45,7 +45,7 @@ namespace MelvoTix.Xamarin.Base
                 KeyboardToggleAction?.Invoke(true, EventArgs.Empty);
                 wasShown = true;
             }
-            else if (await IsCurrentlyShown() && wasShown)
+            else if (!await IsCurrentlyShown() && wasShown)
             {
                 KeyboardToggleAction?.Invoke(false, EventArgs.Empty);
                 wasShown = false;
@@ -96,11 +96,12 @@ namespace MelvoTix.Xamarin.Base
 
         /// <summary>
         /// Replaces any earlier handler instead of adding to it, and registers this object as the
-        /// layout listener.
+        /// layout listener once, however often it is called.
         /// </summary>
         public void SetKeyboardToggleAction(EventHandler keyboardToggleAction)
         {
             KeyboardToggleAction = keyboardToggleAction;
+            Config.Context.Window.DecorView.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
             Config.Context.Window.DecorView.ViewTreeObserver.AddOnGlobalLayoutListener(this);
             GetInputMethodManager();
         }

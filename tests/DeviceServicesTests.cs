@@ -53,6 +53,8 @@ namespace Tests
             layoutPass.DispatchOnGlobalLayout();
             Assert.True(toggles.TryTake(out var opened, 5000));
             Assert.Equal(true, opened);
+            layoutPass.DispatchOnGlobalLayout();
+            Assert.False(toggles.TryTake(out _, 1000));
 
             keyboard.IsAcceptingText = false;
             layoutPass.DispatchOnGlobalLayout();
