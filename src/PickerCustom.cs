@@ -42,6 +42,8 @@ namespace MelvoTix.Xamarin.Base
 
             // This subscription keeps the container alive while the popup lives. Close removes it.
             _popup.CloseRequest+= OnCloseRequest;
+            // The back key or a touch outside a cancelable dialog closes the popup the same way.
+            _dialog.CancelEvent+= OnCloseRequest;
         }
 
         public void Show(bool isCancelable)
@@ -70,8 +72,7 @@ namespace MelvoTix.Xamarin.Base
         }
 
         /// <summary>
-        /// Completes the popup's result with true. A dismissal by the back key or a touch outside
-        /// does not come through here.
+        /// Completes the popup's result with true, also when the person cancels the dialog.
         /// </summary>
         public void Close()
         {

@@ -90,6 +90,11 @@ namespace Tests
             shownByItself.Close();
             Assert.False(Dialog.Shown.IsShowing);
 
+            // The person closes a cancelable popup with the back key.
+            var cancelled = page.DisplayPopup(new PopupView(), true);
+            Dialog.Shown.Cancel();
+            Assert.True(cancelled.IsCompleted && await cancelled);
+
             var last = Dialog.Shown;
             Action showNothing = () => page.DisplayPopup(null, true);
             Assert.Throws<ArgumentNullException>(showNothing);

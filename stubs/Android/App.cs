@@ -98,5 +98,17 @@ namespace Android.App
         {
             IsShowing = false;
         }
+
+        public event EventHandler CancelEvent;
+
+        /// <summary>
+        /// What the back key or a touch outside does to a cancelable dialog: tells of it, then
+        /// dismisses the dialog.
+        /// </summary>
+        public void Cancel()
+        {
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+            Dismiss();
+        }
     }
 }
