@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using MelvoTix.Xamarin.Base.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +36,7 @@ namespace MelvoTix.Xamarin.Base.Support
             {
                 // The timestamp is set before saving, so CallCache measures age from this write.
                 cache.LastUpdate = DateTime.UtcNow;
-                BaseSingleton<SQLiteHelper>.Instance.SqlConnection.InsertOrReplace(cache);
+                SQLiteHelper.Instance.SqlConnection.InsertOrReplace(cache);
             }
             catch
             {
@@ -57,7 +56,7 @@ namespace MelvoTix.Xamarin.Base.Support
                 string updateCommand = "UPDATE CacheObject SET Content = ? WHERE Url = ?";
                 // Only Content changes and LastUpdate is left as it was, so expiry keeps counting
                 // from the last UpdateCache. When no row has this Url, nothing changes.
-                BaseSingleton<SQLiteHelper>.Instance.SqlConnection.Execute(updateCommand, response, url);
+                SQLiteHelper.Instance.SqlConnection.Execute(updateCommand, response, url);
             }
             catch
             {
@@ -72,7 +71,7 @@ namespace MelvoTix.Xamarin.Base.Support
         {
             try
             {
-                return BaseSingleton<SQLiteHelper>.Instance.SqlConnection.Table<CacheObject>()
+                return SQLiteHelper.Instance.SqlConnection.Table<CacheObject>()
                                                         .Select(x => x.Id)
                                                         .ToList();
             }
@@ -94,7 +93,7 @@ namespace MelvoTix.Xamarin.Base.Support
             {
                 // Single throws when no row or several rows match, and the catch turns that into a
                 // null result. A Content that is not a JSON object also ends up as null.
-                var result = BaseSingleton<SQLiteHelper>.Instance.SqlConnection.Table<CacheObject>().Where(x => x.Id == id).Single();
+                var result = SQLiteHelper.Instance.SqlConnection.Table<CacheObject>().Where(x => x.Id == id).Single();
                 if (result != null)
                 {
                     result.JsonObjectResponse = JObject.Parse(result.Content);
@@ -117,7 +116,7 @@ namespace MelvoTix.Xamarin.Base.Support
         public void ClearCache()
         {
             // Unlike the other methods, errors here reach the caller.
-            BaseSingleton<SQLiteHelper>.Instance.SqlConnection.Execute("DELETE FROM CacheObject");
+            SQLiteHelper.Instance.SqlConnection.Execute("DELETE FROM CacheObject");
         }
     }
 }
