@@ -44,7 +44,7 @@ namespace MelvoTix.Xamarin.Base.Support
 		public void AddTable<T>()
 		{
 		    // Before Init runs there is no connection, so tables are silently not created.
-		    if (true == !(this.SqlConnection is null))
+		    if (this.SqlConnection != null)
 		    {
 			    try
 			    {
