@@ -43,13 +43,13 @@ namespace MelvoTix.Xamarin.Base.Support
             {
                 // Only a success reply counts as connected. When every try fails or ends in an
                 // error status, CallApi throws and this returns false.
-                var response = await CallApi(CheckInternetUrl, null, HttpMethodsEnum.GET, false, 1440);
+                await CallApi(CheckInternetUrl, null, HttpMethodsEnum.GET, false, 1440);
                 
                 
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -72,12 +72,12 @@ namespace MelvoTix.Xamarin.Base.Support
 
             Exception ex = null;
 
-            var attemp = 0;
+            var attempt = 0;
 
 
             // Example: with the default of 3 there are 3 tries with no pause between them, each
             // limited to ConnectionTimeout seconds.
-            while (attemp < (noRetry ? 1 : MaxConnectionAttemps))
+            while (attempt < (noRetry ? 1 : MaxConnectionAttemps))
             {
                 // Resets the error so that only the outcome of the last try is thrown.
                 ex = null;
@@ -109,7 +109,7 @@ namespace MelvoTix.Xamarin.Base.Support
                             webRequest.Method = HttpMethod.Put;
                             break;
                         case HttpMethodsEnum.GET:
-                            webRequest.Method = HttpMethod.Get; ;
+                            webRequest.Method = HttpMethod.Get;
                             break;
                         case HttpMethodsEnum.DELETE:
                             webRequest.Method = HttpMethod.Delete;
@@ -130,8 +130,7 @@ namespace MelvoTix.Xamarin.Base.Support
                     // jsonRequest as the body.
                     if (webRequest.Method != HttpMethod.Get && webRequest.Method != HttpMethod.Delete)
                     {
-                        var ct = new StringContent(jsonRequest, Encoding.UTF8,mediaType);
-                        webRequest.Content = ct;
+                        webRequest.Content = new StringContent(jsonRequest, Encoding.UTF8,mediaType);
                     }
 
                     response = await http.SendAsync(webRequest);
@@ -141,14 +140,14 @@ namespace MelvoTix.Xamarin.Base.Support
                     Console.WriteLine("Network => ERROR: " + e.Message);
 
                     ex = new ServerException(e.Message);
-                    attemp++;
+                    attempt++;
                     continue;
                 }
                 catch (Exception e)
                 {
                     Console.WriteLine("Network => ERROR: " + e.Message);
                     ex = new ServerException(e.Message);
-                    attemp++;
+                    attempt++;
                     continue;
                 }
 
@@ -164,14 +163,14 @@ namespace MelvoTix.Xamarin.Base.Support
                     if (jsonResponse.ContainsKey("message"))
                         serverMessage = jsonResponse["message"].ToString();
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
 
 
                 result = new NetworkResponse
                 {
                     Response = responseString,
                     JsonObjectResponse = jsonResponse,
-                    Status = Network.GetStatus(response.StatusCode.GetHashCode()),
+                    Status = Network.GetStatus((int)response.StatusCode),
                     Message = serverMessage
                 };
 
@@ -195,7 +194,7 @@ namespace MelvoTix.Xamarin.Base.Support
                 else
                     ex = new ServerException(serverMessage);
 
-                attemp++;
+                attempt++;
             }
 
             // The loop runs at least once while the limit is positive, so ex is set by the time it
@@ -220,7 +219,7 @@ namespace MelvoTix.Xamarin.Base.Support
             Exception ex = null;
 
 
-            for(int attemp = 0; attemp < MaxConnectionAttemps; attemp++)
+            for(int attempt = 0; attempt < MaxConnectionAttemps; attempt++)
             {
                 ex = null;
 
@@ -248,7 +247,7 @@ namespace MelvoTix.Xamarin.Base.Support
                             webRequest.Method = HttpMethod.Put;
                             break;
                         case HttpMethodsEnum.GET:
-                            webRequest.Method = HttpMethod.Get; ;
+                            webRequest.Method = HttpMethod.Get;
                             break;
                         case HttpMethodsEnum.DELETE:
                             webRequest.Method = HttpMethod.Delete;
@@ -265,8 +264,7 @@ namespace MelvoTix.Xamarin.Base.Support
 
                     if (webRequest.Method != HttpMethod.Get)
                     {
-                        var ct = new StringContent(jsonRequest, Encoding.UTF8,mediaType);
-                        webRequest.Content = ct;
+                        webRequest.Content = new StringContent(jsonRequest, Encoding.UTF8,mediaType);
                     }
 
                     // .Result blocks the calling thread until the reply comes back.
@@ -296,14 +294,14 @@ namespace MelvoTix.Xamarin.Base.Support
                     if (jsonResponse.ContainsKey("message"))
                         serverMessage = jsonResponse["message"].ToString();
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
 
 
                 result = new NetworkResponse
                 {
                     Response = responseString,
                     JsonObjectResponse = jsonResponse,
-                    Status = Network.GetStatus(response.StatusCode.GetHashCode()),
+                    Status = Network.GetStatus((int)response.StatusCode),
                     Message = serverMessage
                 };
 
@@ -335,7 +333,7 @@ namespace MelvoTix.Xamarin.Base.Support
         /// </summary>
         public static ResponseStatusEnum GetStatus(int statusCode)
         {
-            if (statusCode >= (int)HttpStatusCode.OK && statusCode < ((int)System.Net.HttpStatusCode.BadRequest)) return ResponseStatusEnum.Ok;
+            if (statusCode >= (int)HttpStatusCode.OK && statusCode < (int)HttpStatusCode.BadRequest) return ResponseStatusEnum.Ok;
             else if (statusCode == (int)HttpStatusCode.RequestTimeout) return ResponseStatusEnum.NoInternet;
             else if (statusCode == (int)HttpStatusCode.NotFound) return ResponseStatusEnum.NotFound;
             else if (statusCode == (int)HttpStatusCode.Unauthorized) return ResponseStatusEnum.Unauthorized;
