@@ -23,11 +23,11 @@ namespace MelvoTix.Xamarin.Base.Services
             if (permissionCamera == PermissionStatus.Granted)
                 return true;
 
-            var permissionCamara = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Camera });
+            var permissionCameraResults = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Camera });
             // The result is read with the key of the permission that was requested.
-            var permissionCameraStatus = permissionCamara[Permission.Camera];
+            var permissionCameraStatus = permissionCameraResults[Permission.Camera];
 
-            return permissionCameraStatus == PermissionStatus.Granted ? true : false;
+            return permissionCameraStatus == PermissionStatus.Granted;
         }
 
         public async Task<bool> CheckStoragePermission()
@@ -37,10 +37,10 @@ namespace MelvoTix.Xamarin.Base.Services
             if (permissionStorage == PermissionStatus.Granted)
                 return true;
 
-            var permissionStorag = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Storage });
-            var permissionStorageStatus = permissionStorag[Permission.Storage];
+            var permissionStorageResults = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Storage });
+            var permissionStorageStatus = permissionStorageResults[Permission.Storage];
 
-            return permissionStorageStatus == PermissionStatus.Granted ? true : false;
+            return permissionStorageStatus == PermissionStatus.Granted;
         }
 
 
@@ -49,15 +49,15 @@ namespace MelvoTix.Xamarin.Base.Services
         /// </summary>
         public async Task<bool> CheckLocationPermission()
         {
-            var permissionStorage = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Location);
+            var permissionLocation = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Location);
 
-            if (permissionStorage == PermissionStatus.Granted)
+            if (permissionLocation == PermissionStatus.Granted)
                 return true;
 
-            var permissionStorag = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Location });
-            var permissionStorageStatus = permissionStorag[Permission.Location];
+            var permissionLocationResults = await CrossPermissions.Current.RequestPermissionsAsync(new[] { Permission.Location });
+            var permissionLocationStatus = permissionLocationResults[Permission.Location];
 
-            return permissionStorageStatus == PermissionStatus.Granted ? true : false;
+            return permissionLocationStatus == PermissionStatus.Granted;
         }
     }
 }
