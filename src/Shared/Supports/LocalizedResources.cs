@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using System.Reflection;
 using System.Resources;
 
 namespace MelvoTix.Xamarin.Base.Shared.Supports
@@ -17,7 +16,7 @@ namespace MelvoTix.Xamarin.Base.Shared.Supports
         public static string SubscribeName = "CultureChanged";
 
         /// <summary>
-        /// Retorna el string localizado para la ccm (p.e. es-ES) que corresponde 
+        /// Retorna el string localizado para la cultura (p.e. es-ES) que corresponde 
         /// al key pasado por parámetro.
         /// </summary>
         /// <param name="key">Key value identifier</param>
@@ -29,19 +28,17 @@ namespace MelvoTix.Xamarin.Base.Shared.Supports
         public LocalizedResources(ResourceManager resourceManger, CultureInfo cultureInfo)
         {
             this.CurrentCultureInfo = cultureInfo;
-            var asm = typeof(LocalizedResources).GetTypeInfo().Assembly;
-            this.ResourceManager = new ResourceManager("asd", asm);
             this.ResourceManager = resourceManger;
             // Any MessagingCenter message sent under SubscribeName with a culture name string, for
             // example "es-ES", switches the culture used by every later lookup.
             global::Xamarin.Forms.MessagingCenter.Subscribe<object, string>(this, SubscribeName, OnCultureChanged);
         }
 
-        private void OnCultureChanged(object s, string ccm)
+        private void OnCultureChanged(object s, string cultureName)
         {
             // An unknown culture name throws here, before assignment, so the previous culture
             // stays in effect.
-            this.CurrentCultureInfo = new CultureInfo(ccm);
+            this.CurrentCultureInfo = new CultureInfo(cultureName);
             // "Item" is the property name of the indexer, so bindings to this[key] re-read their
             // strings.
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Item"));
