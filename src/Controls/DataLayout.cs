@@ -39,7 +39,7 @@ namespace MelvoTix.Xamarin.Base.Controls
 		public static readonly BindableProperty HasDataProperty =
 			BindableProperty.Create(nameof(HasData), typeof(bool), typeof(DataLayout), false, BindingMode.OneWay, propertyChanged: HasDataPropertyChanged);
 
-		public static readonly BindableProperty ContentProperty=
+		public static readonly new BindableProperty ContentProperty=
 			BindableProperty.Create(nameof(Content), typeof(View), typeof(DataLayout), null, BindingMode.TwoWay, propertyChanged:ContentPropertyChanged);
         
 		public double TextSize

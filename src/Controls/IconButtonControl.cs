@@ -46,7 +46,7 @@ namespace MelvoTix.Xamarin.Base.Controls
                     break;
 
                 case Device.Android:
-                    ((Image)control.Children[0]).Source = (FileImageSource)ImageSource.FromFile(newValue.ToString());
+                    ((Image)control.Children[0]).Source = ImageSource.FromFile(newValue.ToString());
                     break;
 
                 default:
@@ -130,7 +130,7 @@ namespace MelvoTix.Xamarin.Base.Controls
                 case Device.iOS:
                     var button = new Button
                     {
-                        Image = (FileImageSource)ImageSource.FromFile(Icon.ToString()),
+                        Image = (FileImageSource)ImageSource.FromFile(Icon),
                         HeightRequest = IconHeight,
                         WidthRequest = IconWidth,
                         HorizontalOptions = LayoutOptions.CenterAndExpand,

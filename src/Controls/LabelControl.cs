@@ -40,7 +40,7 @@ namespace MelvoTix.Xamarin.Base.Controls
                         label.Style = (Style)Application.Current.Resources["Bold"];
                         break;
                     case FontType.BoldCondensed:
-                        label.Style = (Style)(Application.Current.Resources)["BoldCondensed"];
+                        label.Style = (Style)Application.Current.Resources["BoldCondensed"];
                         break;
                     case FontType.Light:
                         label.Style = (Style)Application.Current.Resources["Light"];
