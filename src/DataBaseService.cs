@@ -35,10 +35,9 @@ namespace MelvoTix.Xamarin.Base
                 CleanUp();
 
                 // Example: name "app" and version 3 give "app_3.db3".
-                var sqliteFilename = $"{DbName}_{DbVersion.ToString()}.{Constants.DbExtension}";
+                var sqliteFilename = $"{DbName}_{DbVersion}.{Constants.DbExtension}";
                 string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                var path = Path.Combine(documentsPath, sqliteFilename);
-                return path;
+                return Path.Combine(documentsPath, sqliteFilename);
             }
             throw new BdException("Falta inicializar la Base de datos > Init");
         }
@@ -52,7 +51,7 @@ namespace MelvoTix.Xamarin.Base
             int version = 1;
             while (version < DbVersion)
             {
-                var sqliteFilename = $"{DbName}_{version.ToString()}.{Constants.DbExtension}";
+                var sqliteFilename = $"{DbName}_{version}.{Constants.DbExtension}";
                 string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 var path = Path.Combine(documentsPath, sqliteFilename);
                 // File.Delete does not throw when the file is already gone, so running this again
