@@ -45,11 +45,6 @@ namespace MelvoTix.Xamarin.Base
                 KeyboardToggleAction?.Invoke(true, EventArgs.Empty);
                 wasShown = true;
             }
-            else if (!await IsCurrentlyShown() && wasShown)
-            {
-                KeyboardToggleAction?.Invoke(false, EventArgs.Empty);
-                wasShown = false;
-            }
             else if (!await IsCurrentlyShown())
             {
                 KeyboardToggleAction?.Invoke(false, EventArgs.Empty);
